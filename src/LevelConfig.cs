@@ -13,18 +13,17 @@ public class LevelConfig
     public LevelConfig()
     {
         LevelConfigData = new ConfigData();
-        // Resources.Load takes paths without extensions, so confirm this path still resolves
-        // before changing it.
-        var raw_data = Resources.Load<TextAsset>("Table/stone_level.json").text;
+        // Resources.Load takes paths without extensions.
+        var raw_data = Resources.Load<TextAsset>("Table/stone_level").text;
         var stone_level = JArray.Parse(raw_data);
         LevelConfigData.stoneLevelConfigs = stone_level.ToObject<List<StoneLevelConfig>>();
 
-       raw_data = Resources.Load<TextAsset>("Table/property_config.json").text;
+       raw_data = Resources.Load<TextAsset>("Table/property_config").text;
         var stone_property = JArray.Parse(raw_data);
         LevelConfigData.stonePropertys = stone_property.ToObject<List<StoneProperty>>();
 
 
-        raw_data = Resources.Load<TextAsset>("Table/divide_config.json").text;
+        raw_data = Resources.Load<TextAsset>("Table/divide_config").text;
         var divide_config = JArray.Parse(raw_data);
         LevelConfigData.divideConfigs = divide_config.ToObject<List<DivideConfig>>();
     }

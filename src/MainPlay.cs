@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// Owns the play field: the pools and on-screen lists for bullets, stones and coins, cannon
 /// dragging, firing, stone spawning, and the offline-earnings and revive flows.
 /// </summary>
-public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointerDownHandler
+public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointerDownHandler, IEventListener
 {
     public static MainPlay Instance;
     public GameObject Ground;
@@ -301,9 +301,9 @@ public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointer
             // The cannon follows the finger by offset rather than jumping to it.
             float distance = mCurrentX - mPointDownPos.x;
             float batteryX = mBatteryPointDownPos.x + distance;
-            // Past ±340 the position snaps out to ±360, not to 340.
-            batteryX = batteryX > 340f ? 360f : batteryX;
-            batteryX = batteryX < -340f ? -360f : batteryX;
+            // Past ±340 the cannon stops at ±340.
+            batteryX = batteryX > 340f ? 340f : batteryX;
+            batteryX = batteryX < -340f ? -340f : batteryX;
             Vector3 batteryPos = new Vector3(batteryX,
            BatteryObj.transform.localPosition.y, 0);
             Battery battery = BatteryObj.GetComponent<Battery>();
@@ -494,10 +494,9 @@ public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointer
         {
             GameObject bullet = mBulletPool.GetObject();
             int batteryIndex = BatteryObj.transform.GetSiblingIndex();
-            // Sibling order is set against the cannon before reparenting, and SetParent can change
-            // the sibling index.
-            bullet.transform.SetSiblingIndex(batteryIndex - 1);
+            // Reparented first, since SetParent puts the bullet last; then set under the cannon.
             bullet.transform.SetParent(transform, false);
+            bullet.transform.SetSiblingIndex(batteryIndex - 1);
 
             mBulletObjOnScreen.Add(bullet);
             if (num == 1)
@@ -717,7 +716,7 @@ public class Player
     public float CurrentOffline;
 
 
-    Player()
+    public Player()
     {
         initLevels();
         Coins = PlayerPrefs.GetInt(PrefsName.Coins, 0);
