@@ -30,24 +30,19 @@ public static class PlayScene
         main.ShakeBtnImg = child(main.gameObject, "ShakeBtn", typeof(Image)).GetComponent<Image>();
         main.SoundBtnImg = child(main.gameObject, "SoundBtn", typeof(Image)).GetComponent<Image>();
         main.RemoveAds = child(main.gameObject, "RemoveAds");
-        main.stonePrefab = prefab("Stone", typeof(Stone), typeof(Rigidbody2D));
-        main.BulletPrefab = prefab("Bullet", typeof(Bullet));
-        main.CoinDownPrefab = prefab("CoinDown", typeof(CoinDown));
+        main.stonePrefab = child(null, "Stone", typeof(Stone), typeof(Rigidbody2D));
+        main.BulletPrefab = child(null, "Bullet", typeof(Bullet));
+        main.CoinDownPrefab = child(null, "CoinDown", typeof(CoinDown));
         PlayLoop.Run(0);
         return main;
     }
 
+    // A prefab is an inactive object with no parent.
     private static GameObject child(GameObject parent, string name, params Type[] components)
     {
         GameObject obj = new GameObject(name, components.Prepend(typeof(RectTransform)).ToArray());
-        obj.transform.SetParent(parent.transform, false);
-        return obj;
-    }
-
-    private static GameObject prefab(string name, params Type[] components)
-    {
-        GameObject obj = new GameObject(name, components.Prepend(typeof(RectTransform)).ToArray());
-        obj.SetActive(false);
+        obj.transform.SetParent(parent?.transform, false);
+        obj.SetActive(parent != null);
         return obj;
     }
 
