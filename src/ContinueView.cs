@@ -12,7 +12,6 @@ public class ContinueView : MonoBehaviour
 
     public void StartCountDown()
     {
-        StopAllCoroutines();
         StartCoroutine(countDown());
     }
 

@@ -14,8 +14,8 @@ public class GamePlay : MonoBehaviour
     {
         Instance = this;
         isNoAds = PlayerPrefs.GetInt(PrefsName.NoAds, 0) == 1;
-        // The saved sound setting, so the sound icon and MainPlay.onAudioClicked agree after a
-        // relaunch.
-        AudioListener.volume = PlayerPrefs.GetInt(PrefsName.SoundOff, 0) == 1 ? 0 : 1;
+        // The saved sound setting, the one MainPlay's sound icon shows, so the icon and
+        // onAudioClicked agree after a relaunch.
+        AudioListener.volume = Game.Player.SoundOff ? 0 : 1;
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
         public static Vector2 operator *(float d, Vector2 a) => a * d;
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public override string ToString() => $"({x:0.0}, {y:0.0})";
     }
 
     public struct Vector3
