@@ -658,6 +658,7 @@ public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointer
             {
                 Analysis.Instance.OnDoubleOfflineCollect();
                 Debug.Log("OnDoubleOfflineCollect");
+                mOfflineEarn *= 2;
                 Invoke("onCollectClicked", 0.2f);
             }
         }

@@ -27,6 +27,7 @@ public class SceneTests
         }
         IAP.Instance.IsPaid = false;
         Ads.Instance.IsRequestSucceeded = false;
+        Ads.Instance.IsRewarded = false;
         AudioListener.volume = 1;
         Game.Player = new Player();
         return PlayScene.Load();
@@ -169,6 +170,13 @@ public class SceneTests
         Assert.Equal(150, Game.Player.Coins);
         PlayLoop.Run(0.15f);
         Assert.Equal(300, Game.Player.Coins);
+
+        GamePlay.Instance.isNoAds = false;
+        Ads.Instance.IsRequestSucceeded = true;
+        Ads.Instance.IsRewarded = true;
+        main.onWatchVideoClicked();
+        PlayLoop.Run(0.5f);
+        Assert.Equal(600, Game.Player.Coins);
     }
 
     [Fact]
