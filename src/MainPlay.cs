@@ -218,7 +218,6 @@ public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointer
     /// </summary>
     void moveDown()
     {
-        Vector3 offset = new Vector3(0, -70, 0);
         PropertyPanel.transform.localPosition = new Vector3(0, -20, 0);
        
 
@@ -585,7 +584,7 @@ public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointer
 
     public void onSkinChangeClicked() {
         GameObject skinViewPrep = Resources.Load("prefab/SkinView", typeof(GameObject)) as GameObject;
-        GameObject skinViewObj = Instantiate(skinViewPrep) as GameObject;
+        GameObject skinViewObj = Instantiate(skinViewPrep);
         skinViewObj.transform.SetParent(transform, false);
         Analysis.Instance.OnClickSkinChangeButton();
     }
