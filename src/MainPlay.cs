@@ -677,12 +677,12 @@ public class MainPlay : MonoBehaviour, IPointerUpHandler, IDragHandler, IPointer
         Game.Player.AddCoin(mOfflineEarn);
     }
 
-    public long GetTimeStamp(bool bflag = true)
+    public long GetTimeStamp(bool inSeconds = true)
     {
-        // Unix time, in seconds by default or milliseconds when the flag is false.
+        // Unix time, in seconds by default or milliseconds when inSeconds is false.
         TimeSpan span = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
         long timestamp;
-        if (bflag)
+        if (inSeconds)
         {
             timestamp = Convert.ToInt64(span.TotalSeconds);
         }
